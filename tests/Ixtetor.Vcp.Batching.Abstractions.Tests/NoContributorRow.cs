@@ -1,0 +1,6 @@
+namespace Ixtetor.Vcp.Batching.Tests;
+
+public class NoContributorRow
+{
+    public string? Name { get; set; }
+}

@@ -1,0 +1,7 @@
+namespace Ixtetor.Vcp.Batching.Tests;
+
+public enum TestColor : byte
+{
+    Red = 1,
+    Green = 2
+}
