@@ -32,7 +32,7 @@ public abstract class DataTableBatchRowParserContributorBase : IDataTableBatchRo
         return Task.CompletedTask;
     }
 
-    public virtual async Task<IReadOnlyList<ValidationResult>?> ValidateImportedRowAsync(System.Data.DataTable dataTable, DataColumn dataColumn, string headerName, IDictionary<string?, object?>? row, object? value, CancellationToken cancellationToken = default)
+    public virtual async Task<IReadOnlyList<ValidationResult>?> ValidateImportedRowAsync(DataTable dataTable, DataColumn dataColumn, string headerName, IDictionary<string?, object?>? row, object? value, CancellationToken cancellationToken = default)
     {
         await Task.CompletedTask;
         return null;

@@ -17,12 +17,12 @@ public class NullExporterProvider : IExporterProvider, ISingletonDependency
     /// <inheritdoc/>
     public Task<IRemoteStreamContent> ExportAsync<T>(ICollection<T> data, string fileName, VcpBatchingFileType fileType, CancellationToken cancellationToken = default) where T : class, new()
     {
-        return Task.FromResult(_nullStreamContentCache!);
+        return Task.FromResult(_nullStreamContentCache);
     }
     /// <inheritdoc/>
     public Task<IRemoteStreamContent> ExportAsync(DataTable data, string fileName, VcpBatchingFileType fileType, CancellationToken cancellationToken = default)
     {
-        return Task.FromResult(_nullStreamContentCache!);
+        return Task.FromResult(_nullStreamContentCache);
     }
 
     /// <inheritdoc/>

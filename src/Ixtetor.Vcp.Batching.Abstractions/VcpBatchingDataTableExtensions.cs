@@ -197,7 +197,7 @@ namespace System.Data
                     {
                         var colType = GetColumnType(p.PropertyType);
                         if (TryChangeType(value, colType, out object converted))
-                            row[p.Name] = converted ?? (object)DBNull.Value;
+                            row[p.Name] = converted ?? DBNull.Value;
                         else
                             row[p.Name] = value;
                     }
