@@ -191,14 +191,14 @@ public class DefaultDataTableBatchRowParser<T> : IDataTableBatchRowParser<T>, IT
     /// </summary>
     protected virtual IDataTableBatchRowParserContributor<T>[] GetRegisteredContributors()
     {
-        var property = Options.Get<T>();
+        var contributorTypes = Options.Get<T>();
 
-        if (property == null || property.Count == 0)
+        if (contributorTypes == null || contributorTypes.Count == 0)
         {
             return Array.Empty<IDataTableBatchRowParserContributor<T>>();
         }
 
-        return property
+        return contributorTypes
             .Select(x => LazyServiceProvider.GetRequiredService(x) as IDataTableBatchRowParserContributor<T>)
             .Where(x => x != null)
             .Select(x => x!)
